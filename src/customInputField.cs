@@ -1,0 +1,22 @@
+using UnityEngine.UI;
+using UnityEngine;
+
+public class customInputField : MonoBehaviour
+{
+	public bool PasswordField;
+	public Text field;
+	public string defaultText;
+
+	public void BeginWriting()
+	{
+		// Hides the text strip shown above the native keyboard. PasswordField selects secure
+		// entry.
+		TouchScreenKeyboard.hideInput = true;
+		TouchScreenKeyboard.Open( field.text, TouchScreenKeyboardType.Default, false, false, PasswordField, false, defaultText );
+	}
+
+	private void Update()
+	{
+	
+	}
+}
