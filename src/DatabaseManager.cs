@@ -222,8 +222,10 @@ public class DatabaseManager : MonoBehaviour
 
 		foreach ( string item in tmp )
 		{
-			// int.Parse throws on any piece that is not a number.
-			MastersManager.SaveData_EarnedMasters.Add( int.Parse(item) );
+			// int.Parse throws on any piece that is not a number. Free masters are already in the
+			// list from MastersManager.Start, so only absent ids are added.
+			if ( !MastersManager.SaveData_EarnedMasters.Contains( int.Parse(item) ) )
+				MastersManager.SaveData_EarnedMasters.Add( int.Parse(item) );
 		}
 
 		// The campaign is restored only after the tutorial. Before that, the first missions are
@@ -244,7 +246,10 @@ public class DatabaseManager : MonoBehaviour
 	/// </summary>
 	private void CorruptedLogin()
 	{
+		// FirstLogin clears ChosenLeader, which AddHero reads.
+		int hero = DatabaseManager.ChosenLeader;
 		this.FirstLogin();
+		DatabaseManager.ChosenLeader = hero;
 		this.AddHero();
 	}
 

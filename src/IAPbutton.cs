@@ -19,6 +19,7 @@ public class IAPbutton : MonoBehaviour
     /// </summary>
     public void Purchase()
     {
+        IAPmanager.Instance.Purchase(this);
     }
 
     // Update is called once per frame

@@ -53,8 +53,8 @@ public class Master
 		bool wasBought )
 	{
 		this.iD = id;
-		this.gameIconName = menuIconName;
-		this.menuIconName = gameIconName;
+		this.gameIconName = gameIconName;
+		this.menuIconName = menuIconName;
 
 		this.menuIcon = null;
 		this.gameIcon = null;

@@ -10,7 +10,7 @@ namespace GameSDK
         private Action<string> _callback;
 
         /// <summary>
-        /// True from PurchaseProduct until a failure event resets it.
+        /// True from PurchaseProduct until a completion or failure event resets it.
         /// </summary>
         private bool _purchaseStarted;
 
@@ -23,6 +23,7 @@ namespace GameSDK
         public void Init()
         {
             InitIvents();
+            GoogleIAB.init(GOOGLE_PLAY_KEY);
         }
 
         #endregion
@@ -32,6 +33,10 @@ namespace GameSDK
 
         private void InitIvents()
         {
+            GoogleIABManager.purchaseCompleteAwaitingVerificationEvent += GoogleIABManager_purchaseCompleteAwaitingVerificationEvent;
+            GoogleIABManager.purchaseFailedEvent += GoogleIABManager_purchaseFailedEvent;
+            GoogleIABManager.billingSupportedEvent += GoogleIABManager_billingSupportedEvent;
+            GoogleIABManager.billingNotSupportedEvent += GoogleIABManager_billingNotSupportedEvent;
         }
 
         /// <summary>
@@ -41,6 +46,9 @@ namespace GameSDK
         /// <param name="arg2"></param>
         private void GoogleIABManager_purchaseCompleteAwaitingVerificationEvent(string arg1, string arg2)
         {
+            _callback?.Invoke(arg1);
+            _callback = null;
+            _purchaseStarted = false;
         }
 
 
@@ -88,6 +96,7 @@ namespace GameSDK
             }
             _purchaseStarted = true;
             _callback = callback;
+            GoogleIAB.purchaseProduct(identificator);
         }
         public string GetPrice(string identificator)
         {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharactersScreen : MonoBehaviour
+{
+    public GameObject dragbleUnit;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Dropper : MonoBehaviour
+{
+    public static bool dropped;
+}

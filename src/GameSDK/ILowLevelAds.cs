@@ -1,0 +1,8 @@
+namespace GameSDK
+{
+    public interface ILowLevelAds
+    {
+        void Init();
+        void Deinit();
+    }
+}

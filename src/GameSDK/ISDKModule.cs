@@ -1,0 +1,9 @@
+namespace GameSDK
+{
+    public interface ISDKModule
+    {
+        void Init();
+        void Update();
+        void Deinit();
+    }
+}

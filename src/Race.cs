@@ -1,0 +1,6 @@
+public enum Race
+{
+	None,
+	Beast,
+	Dragon
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UnitScreen : MonoBehaviour
+{
+    public static int UNIT_ID;
+    public GameObject backButton;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class battle_EnemyUnit : MonoBehaviour
+{
+    public BattleManager BATTLEmanager;
+}

@@ -1,0 +1,9 @@
+public enum gemType
+{
+	None,
+	Fire,
+	Water,
+	Earth,
+	Darkness,
+	Light
+}

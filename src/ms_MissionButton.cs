@@ -1,0 +1,6 @@
+public class ms_MissionButton
+{
+    public int chapter;
+    public int mission;
+    public battleData battleData;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ms_vu_PopUp : MonoBehaviour
+{
+}

@@ -1,0 +1,28 @@
+// Stand-in for the Unity Ads SDK: no ad network here, so an ad "shows" at once and reports the
+// result the host has set (Finished unless it set Skipped or Failed), or none while not ready.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        /// <summary>Set by the host.</summary>
+        public static bool ready = true;
+        /// <summary>Set by the host: the outcome of the next ads shown.</summary>
+        public static ShowResult result = ShowResult.Finished;
+
+        public static bool IsReady() { return ready; }
+
+        public static void Show(string zoneId, ShowOptions options)
+        {
+            options.resultCallback?.Invoke(ready ? result : ShowResult.Failed);
+        }
+    }
+}

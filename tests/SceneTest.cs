@@ -1,0 +1,61 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from the game's statics as the program loaded them, a fresh data folder and no
+/// objects; the scene is built as the example builds it.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    static readonly FieldInfo[] statics = typeof(GlobalVals).Assembly.GetTypes()
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsInitOnly && !f.IsLiteral && !f.FieldType.ContainsGenericParameters).ToArray();
+    static readonly object[] initial = statics.Select(f => Copy(f.GetValue(null))).ToArray();
+
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "scene-test-" + Guid.NewGuid());
+    protected ExampleScene scene;
+
+    protected SceneTest()
+    {
+        Engine.Reset();
+        for (int i = 0; i < statics.Length; i++)
+            statics[i].SetValue(null, Copy(initial[i]));
+        Application.persistentDataPath = dataPath;
+        UnityEngine.Advertisements.Advertisement.ready = true;
+        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
+        Heyzap.HZIncentivizedAd.outcome = "incentivized_result_complete";
+        LocalNotification.pending.Clear();
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array array) return array.Clone();
+        if (value is IList list && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), list);
+        return value;
+    }
+
+    /// <summary>Builds the main menu, activates it and runs frames until the login has finished.</summary>
+    protected void Login(int frames = 10)
+    {
+        scene = ExampleScene.MainMenu();
+        scene.root.SetActive(true);
+        Frames(frames);
+    }
+
+    protected static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Engine.RunFrame();
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+    }
+}
