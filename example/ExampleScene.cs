@@ -161,8 +161,8 @@ public class ExampleScene
             shop.AttBonusValue = Add<Text>("Attack", slot);
             shop.HPBonusValue = Add<Text>("HP", slot);
             shop.SkillNameValue = Add<Text>("Skill", slot);
-            shop.DiamondValues = Add<Text>("Diamonds", slot);
-            shop.CoinsValues = Add<Text>("Coins", slot);
+            shop.DiamondValues = Add<Text>("DiamondsPrice", slot);
+            shop.CoinsValues = Add<Text>("CoinsPrice", slot);
         }
 
         GameObject coins = Obj("Coins", canvas, false);

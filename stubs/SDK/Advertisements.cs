@@ -1,5 +1,5 @@
-// Stand-in for the Unity Ads SDK: no ad network here, so an ad "shows" at once and reports the
-// result the host has set (Finished unless it set Skipped or Failed), or none while not ready.
+// Stand-in for the Unity Ads SDK: no ad network here, so an ad "plays" for one frame and then
+// reports the result the host has set (Finished unless it set Skipped or Failed), Failed while not ready.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -22,7 +22,8 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string zoneId, ShowOptions options)
         {
-            options.resultCallback?.Invoke(ready ? result : ShowResult.Failed);
+            ShowResult shown = ready ? result : ShowResult.Failed;
+            Engine.nextFrame.Add(() => options.resultCallback?.Invoke(shown));
         }
     }
 }

@@ -250,6 +250,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invoke> invokes = new List<Invoke>();
         internal static readonly List<KeyValuePair<float, Object>> delayedDestroys = new List<KeyValuePair<float, Object>>();
+        internal static readonly List<Action> nextFrame = new List<Action>();
         internal static int frameCount;
 
         /// <summary>Drops every object, coroutine and invoke and sets the clock back to zero.</summary>
@@ -259,15 +260,21 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             delayedDestroys.Clear();
+            nextFrame.Clear();
             frameCount = 0;
             Time.time = 0;
             SceneManagement.SceneManager.Reset();
         }
 
-        /// <summary>Runs one frame: Start, Update, coroutines and invokes, end of frame, then the clock.</summary>
+        /// <summary>Runs one frame: what the SDK stand-ins deferred, Start, Update, coroutines and invokes, end of frame, then the clock.</summary>
         public static void RunFrame()
         {
             frameCount++;
+            foreach (var action in nextFrame.ToList())
+            {
+                nextFrame.Remove(action);
+                action();
+            }
             var behaviours = objects.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (var mb in behaviours)
