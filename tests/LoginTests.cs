@@ -25,28 +25,6 @@ public class LoginTests : SceneTest
         Assert.True(new User().isSaveFileExists(DatabaseManager.m_saveFileName));
     }
 
-    // Copies the returning player's save; "key=value" replaces the key's first line, a bare "key" removes it.
-    void Returning(params string[] edits)
-    {
-        string from = AppContext.BaseDirectory + "../../../../example/returning-player/";
-        Directory.CreateDirectory(dataPath);
-        File.Copy(from + "PlayerPrefs.txt", Path.Combine(dataPath, "PlayerPrefs.txt"), true);
-        var lines = File.ReadAllLines(from + "DATA_SAVE_.txt").ToList();
-        foreach (string e in edits)
-        {
-            int i = lines.FindIndex(l => l.StartsWith(e.Split('=')[0] + "="));
-            if (e.Contains('=')) lines[i] = e; else lines.RemoveAt(i);
-        }
-        File.WriteAllLines(Path.Combine(dataPath, "DATA_SAVE_.txt"), lines);
-    }
-
-    // A program restart: engine and statics as at start, same data folder.
-    void Restart()
-    {
-        new LoginTests();
-        Application.persistentDataPath = dataPath;
-    }
-
     static int[] Stats(monsterUnit u) => new[] { u.inventoryID, u.unitID, u.Cost, u.atk_points, u.hit_points, u.Level, u.Experience };
 
     static void MainMenuOpen()

@@ -24,9 +24,7 @@ public class MenuTests : SceneTest
 
     void ReturningLogin(bool tutorial = true)
     {
-        Directory.CreateDirectory(dataPath);
-        foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../example/returning-player")))
-            File.Copy(f, Path.Combine(dataPath, Path.GetFileName(f)));
+        Returning();
         Tutorial.TutorialCompleted = tutorial;
         Login();
     }

@@ -24,6 +24,12 @@ public abstract class SceneTest : IDisposable
 
     protected SceneTest()
     {
+        Restart();
+    }
+
+    /// <summary>As a program restart: no objects, the statics as loaded, the same data folder.</summary>
+    protected void Restart()
+    {
         Engine.Reset();
         for (int i = 0; i < statics.Length; i++)
             statics[i].SetValue(null, Copy(initial[i]));
@@ -32,6 +38,24 @@ public abstract class SceneTest : IDisposable
         UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
         Heyzap.HZIncentivizedAd.outcome = "incentivized_result_complete";
         LocalNotification.pending.Clear();
+    }
+
+    /// <summary>
+    /// Puts the example's returning player in the data folder; "key=value" replaces that key's
+    /// first save line, a bare "key" removes it.
+    /// </summary>
+    protected void Returning(params string[] edits)
+    {
+        string from = AppContext.BaseDirectory + "../../../../example/returning-player/";
+        Directory.CreateDirectory(dataPath);
+        File.Copy(from + "PlayerPrefs.txt", Path.Combine(dataPath, "PlayerPrefs.txt"), true);
+        var lines = File.ReadAllLines(from + "DATA_SAVE_.txt").ToList();
+        foreach (string e in edits)
+        {
+            int i = lines.FindIndex(l => l.StartsWith(e.Split('=')[0] + "="));
+            if (e.Contains('=')) lines[i] = e; else lines.RemoveAt(i);
+        }
+        File.WriteAllLines(Path.Combine(dataPath, "DATA_SAVE_.txt"), lines);
     }
 
     static object Copy(object value)

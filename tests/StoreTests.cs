@@ -12,9 +12,7 @@ public class StoreTests : SceneTest
 {
     void LoginReturning()
     {
-        Directory.CreateDirectory(dataPath);
-        foreach (string f in Directory.GetFiles("../../../../example/returning-player"))
-            File.Copy(f, Path.Combine(dataPath, Path.GetFileName(f)));
+        Returning();
         Login();
     }
 
