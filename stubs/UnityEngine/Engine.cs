@@ -239,8 +239,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The host's part, which the engine does by itself: it runs frames with a fixed Time.deltaTime
-    /// and forgets every object between scenes built by tests.
+    /// The engine's player loop, driven by the host: RunFrame runs one frame with a fixed
+    /// Time.deltaTime, Reset forgets every object so that a test can build a new scene.
     /// </summary>
     public static class Engine
     {
@@ -270,11 +270,9 @@ namespace UnityEngine
         public static void RunFrame()
         {
             frameCount++;
-            foreach (var action in nextFrame.ToList())
-            {
-                nextFrame.Remove(action);
-                action();
-            }
+            var deferred = nextFrame.ToList();
+            nextFrame.Clear();
+            foreach (var action in deferred) action();
             var behaviours = objects.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (var mb in behaviours)
