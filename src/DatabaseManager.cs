@@ -158,7 +158,7 @@ public class DatabaseManager : MonoBehaviour
 
 		DatabaseManager.currentUser.AddProperty("LastStaminaUpdateTime", ServerCommunication.CurrentDateTime.ToLongTimeString());
 
-		DatabaseManager.currentUser.AddProperty("NextDiamondDateTime", ServerCommunication.CurrentDateTime.ToLongTimeString());
+		DatabaseManager.currentUser.AddProperty("NextDiamondDateTime", ServerCommunication.CurrentDateTime.ToString("o"));
 
 		DatabaseManager.currentUser.AddProperty("ExpEarned", 0);
 		DatabaseManager.currentUser.AddProperty("Diamonds", 0);

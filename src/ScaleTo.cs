@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Scales from the scale at enable to To over Duration seconds, again on each enable.
+/// Scales from the resting scale (the one at Awake) to To over Duration seconds, again on each enable.
 /// </summary>
 public class ScaleTo : MonoBehaviour
 {
@@ -11,9 +11,13 @@ public class ScaleTo : MonoBehaviour
     Vector3 from;
     float elapsed;
 
-    void OnEnable()
+    void Awake()
     {
         from = transform.localScale;
+    }
+
+    void OnEnable()
+    {
         elapsed = 0;
     }
 

@@ -37,7 +37,7 @@ public class ms_AdRewardTracker : MonoBehaviour
                 if (DatabaseManager.currentUser.ContainsProperty("NextDiamondDateTime"))
                 {
                     DatabaseManager.currentUser.GetProperty("NextDiamondDateTime", out string dt);
-                    // Stored with ToString("o") by SetNetFreeDiamondDateTime. RoundtripKind keeps
+                    // Stored with ToString("o") by FirstLogin and SetNetFreeDiamondDateTime. RoundtripKind keeps
                     // the stored Kind.
                     rewardDate = System.DateTime.Parse(dt, null, System.Globalization.DateTimeStyles.RoundtripKind);
                 }

@@ -23,6 +23,7 @@ public class LoginTests : SceneTest
         Assert.True(menScript_mainMenu.initialized);
         Assert.True(ms_PageController.self.HomeScreen_Main.activeSelf);
         Assert.True(new User().isSaveFileExists(DatabaseManager.m_saveFileName));
+        Assert.InRange(HoursTo(Saved("NextDiamondDateTime")), -0.01, 0);
     }
 
     static int[] Stats(monsterUnit u) => new[] { u.inventoryID, u.unitID, u.Cost, u.atk_points, u.hit_points, u.Level, u.Experience };

@@ -241,7 +241,10 @@ public class MenuTests : SceneTest
         var combo = battle.Get<comboScript>("Combo"); combo.Show(1);
         Equal((true, true, false, "1 COMBO!!"), (combo.gameObject.activeSelf, combo.pEffect.isPlaying, combo.anm_scale.enabled, combo.UIL_comboText.text));
         combo.Show(3); Equal((true, "3 COMBO!!"), (combo.anm_scale.enabled, combo.UIL_comboText.text));
+        Frames(9); Equal(1.2f, combo.transform.localScale.x, 3);
         combo.Disable(); False(combo.gameObject.activeSelf);
+        combo.Show(4); Frames(1); InRange(combo.transform.localScale.x, 1.01f, 1.19f);
+        Frames(9); Equal(1.2f, combo.transform.localScale.x, 3);
 
         var card = battle.Get<ms_CollectionCard>("CollectionCard");
         card.transform.localPosition = new Vector3(4, 5); False(card.spin.enabled);

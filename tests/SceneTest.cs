@@ -73,6 +73,12 @@ public abstract class SceneTest : IDisposable
         Frames(frames);
     }
 
+    protected string Saved(string key) => File.ReadAllLines(Path.Combine(dataPath, DatabaseManager.m_saveFileName + ".txt"))
+        .First(l => l.StartsWith(key + "=")).Substring(key.Length + 1);
+
+    /// <summary>Hours from now to a time saved in the round-trip ("o") form, the date included.</summary>
+    protected static double HoursTo(string o) => (DateTime.ParseExact(o, "o", null, System.Globalization.DateTimeStyles.RoundtripKind) - DateTime.Now).TotalHours;
+
     protected static void Frames(int count)
     {
         for (int i = 0; i < count; i++) Engine.RunFrame();

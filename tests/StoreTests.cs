@@ -16,11 +16,6 @@ public class StoreTests : SceneTest
         Login();
     }
 
-    string Saved(string key) => File.ReadAllLines(Path.Combine(dataPath, DatabaseManager.m_saveFileName + ".txt"))
-        .First(l => l.StartsWith(key + "=")).Substring(key.Length + 1);
-
-    static double HoursTo(string o) => (DateTime.Parse(o, null, System.Globalization.DateTimeStyles.RoundtripKind) - DateTime.Now).TotalHours;
-
     static UnityEvent Count(Action a) { var e = new UnityEvent(); e.AddListener(() => a()); return e; }
 
     menScript_Popup Confirm => menScript_mainMenu.self.uiPopup_Confirm;
