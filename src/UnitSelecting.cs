@@ -45,7 +45,7 @@ public class UnitSelecting: MonoBehaviour
 		}
 
 
-		if (!ConversationManager.TutorialCompleted && !ConversationManager.teamManage)
+		if (!ConversationManager.TutorialCompleted && !ConversationManager.teamManage && this.unit != null)
 		{
 			UnitScreen.UNIT_ID = this.unit.inventoryID;
 			this.gameObject.GetComponent<menScript_switchMenu>().menuToEnable = ms_PageController.self.unitNameScreen;
@@ -62,7 +62,7 @@ public class UnitSelecting: MonoBehaviour
 		if (this.unit != null && !string.IsNullOrEmpty(this.unit.Name))
 		{
 			StopCoroutine("OpenUnitScreenAsync");
-			StartCoroutine(OpenUnitScreenAsync());
+			StartCoroutine("OpenUnitScreenAsync");
 		}
 	}
 

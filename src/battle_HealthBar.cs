@@ -36,10 +36,14 @@ public class battle_HealthBar : MonoBehaviour
 
     ScaleTo anim_scale;
 
+    // Where the running animation ends, so a hit or heal during it adds to what is still to come.
+    float targetHealth;
+
     public void init(float health)
     {
         game_maxHealth = health;
         game_currentHealth = health;
+        targetHealth = health;
 
         counter_HealthChange.enabled = false;
         counter_CurrentHealth.text = ((int)game_currentHealth) + "/" + game_maxHealth;
@@ -63,13 +67,14 @@ public class battle_HealthBar : MonoBehaviour
             return;
         }
 
-        // Stopping the running animation lets the new target start from the health shown right
-        // now.
+        // The running animation is restarted from the health shown right now toward the new
+        // target, which starts from where the last one was heading.
         StopAllCoroutines();
         gameObject.SetActive(true);
         // The floor of -99999 lets health go below zero, and the ceiling keeps negative damage
         // from overhealing. For example, 30 health taking 50 damage targets -20.
-        StartCoroutine(UpdateHealth(Mathf.Clamp(game_currentHealth - dmg, -99999, game_maxHealth)));
+        targetHealth = Mathf.Clamp(targetHealth - dmg, -99999, game_maxHealth);
+        StartCoroutine(UpdateHealth(targetHealth));
     }
 
     public IEnumerator UpdateHealth(float value)
@@ -108,9 +113,15 @@ public class battle_HealthBar : MonoBehaviour
             StopAllCoroutines();
             gameObject.SetActive(true);
             // Queued healing is applied once, capped at max health, and then cleared.
-            StartCoroutine(UpdateHealth(Mathf.Clamp(game_currentHealth + HealValue, 0, game_maxHealth)));
+            targetHealth = Mathf.Clamp(targetHealth + HealValue, 0, game_maxHealth);
+            StartCoroutine(UpdateHealth(targetHealth));
             HealValue = 0;
             counter_HealthChange.enabled = false;
+        }
+        else if (game_currentHealth != targetHealth)
+        {
+            // With nothing to heal, a damage animation stopped above runs on to its target.
+            StartCoroutine(UpdateHealth(targetHealth));
         }
     }
 

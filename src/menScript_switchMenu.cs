@@ -64,8 +64,10 @@ public class menScript_switchMenu : MonoBehaviour
             menuToDisable.SetActive(false);
         }
 
-		// Set even when menuToEnable is null or GoToLast is used.
-		GlobalVals.currentMenu = menuToEnable;
+		// GoToLast showed the current menu again, so it stays; otherwise set even when menuToEnable
+		// is null.
+		if (!GoToLast)
+			GlobalVals.currentMenu = menuToEnable;
     }
 
     public void SwitchBack()
@@ -116,7 +118,8 @@ public class menScript_switchMenu : MonoBehaviour
             menuToDisable.SetActive(false);
         }
 
-        GlobalVals.currentMenu = menuToEnable;
+        if (!GoToLast)
+            GlobalVals.currentMenu = menuToEnable;
     }
 
     public void RemoveLast()

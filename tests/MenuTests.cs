@@ -73,6 +73,8 @@ public class MenuTests : SceneTest
 
         Tutorial.TutorialCompleted = true; Tutorial.teamManage = false; sw.Switch();
         False(Tutorial.teamManage);
+        sw.GoToLast = true; sw.menuToEnable = null; sw.Switch(); sw.Switch();
+        Shown("Characters"); Same(Page("Characters"), GlobalVals.currentMenu); sw.GoToLast = false;
 
         Page("Fuse").SetActive(true); sw.RemoveLast(); sw.SwitchBack();
         Null(GlobalVals.currentMenu);
@@ -218,8 +220,10 @@ public class MenuTests : SceneTest
 
         bar.takeDamage(300); Frames(9);
         Equal((700f, "700/1000"), (bar.game_currentHealth, bar.counter_CurrentHealth.text));
+        bar.takeDamage(100); Frames(1); bar.takeDamage(100); Frames(1); bar.DoHealthRecover(); Frames(9);
+        Equal(500f, bar.game_currentHealth);
         bm.skillActive_Invulnerability = 1; bar.takeDamage(100); Frames(9);
-        Equal(700f, bar.game_currentHealth); Same(bar.HBsprite_invincible_fore, bar.ActualForeground.sprite);
+        Equal(500f, bar.game_currentHealth); Same(bar.HBsprite_invincible_fore, bar.ActualForeground.sprite);
         bm.skillActive_Invulnerability = 0; bm.skillActive_RoyalGuard = 1; Frames(1);
         Same(bar.HBsprite_shield_fore, bar.ActualForeground.sprite);
         bm.skillActive_RoyalGuard = 0; Frames(1);
@@ -227,9 +231,9 @@ public class MenuTests : SceneTest
 
         bar.PrepRecover(3); bar.AddHealth(50); Equal("+200", bar.counter_HealthChange.text);
         bar.DoHealthRecover(); Frames(9);
-        Equal((900f, 0f, false), (bar.game_currentHealth, bar.HealValue, bar.counter_HealthChange.enabled));
+        Equal((700f, 0f, false), (bar.game_currentHealth, bar.HealValue, bar.counter_HealthChange.enabled));
         bm.skillActive_LifeRestoration = true; bar.DoHealthRecover(); Frames(9);
-        Equal(950f, bar.game_currentHealth);
+        Equal(750f, bar.game_currentHealth);
         bar.PrepRecover(20); bar.DoHealthRecover(); Frames(9);
         Equal(1000f, bar.game_currentHealth);
 
@@ -279,6 +283,7 @@ public class MenuTests : SceneTest
         TouchScreenKeyboard.hideInput = false; scene.Get<customInputField>("Login").BeginWriting();
         var kb = TouchScreenKeyboard.opened;
         Equal((true, "abc", "Name"), (TouchScreenKeyboard.hideInput, kb.text, kb.placeholder));
+        kb.text = "abcd"; Frames(1); Equal("abcd", login.text);
 
         var map = scene.Get<WorldMapDragger>("WorldMap");
         void At(float x, float y) => Equal(new Vector3(x, y), map.transform.localPosition);
