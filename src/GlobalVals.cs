@@ -156,7 +156,6 @@ public class GlobalVals : MonoBehaviour
     public static int GetUniqueID()
     {
         //generate UID consisting of current device values and a time value
-        string deviceID = "ID";
         System.Random random = new System.Random();
         // This epoch is 08:00 UTC on 1 Jan 1970, so timestamp is eight hours of seconds less than
         // Unix time.

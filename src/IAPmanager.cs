@@ -76,9 +76,7 @@ public class IAPmanager : MonoBehaviour
     private string GetID(IAPbutton idb)
     {
         // The Android ID is returned on every platform; itemID_IOS is never read here.
-        string id = string.Empty;
-        id = idb.itemID_Android;
-        return id;
+        return idb.itemID_Android;
     }
 
     /// <summary>

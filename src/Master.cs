@@ -58,7 +58,7 @@ public class Master
 
 		this.menuIcon = null;
 		this.gameIcon = null;
-		this.typeIcon = LoadAssetBundles.Instance.GetIconFromBundles( type.ToString() );
+		this.typeIcon = LoadAssetBundles.Instance.GetIconFromBundles( type );
 
 		this.name = name;
 

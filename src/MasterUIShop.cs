@@ -20,9 +20,6 @@ public class MasterUIShop : MonoBehaviour
 
 	public void UseMaster()
 	{
-		string masterType = this.gameObject.GetComponentInParent<MasterUIShop>().name;
-
-
 		// Find returns null when no master has masterID, and the next statement then throws.
 		MastersManager.Instance.currentMaster = MastersManager.Instance.MastersDataBase.Find(
 			master => master.iD == masterID );

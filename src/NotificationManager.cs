@@ -80,7 +80,7 @@ public class NotificationManager : MonoBehaviour
     public void ScheduleLocalNotification(string title, string message, int seconds, int id)
     {
         // Every reminder uses the app's product name as its title.
-        LocalNotification.SendNotification(id, (long)seconds, title, message, new Color32(0xff, 0x44, 0x44, 255), true, true, true, string.Empty, LocalNotification.NotificationExecuteMode.Inexact);
+        LocalNotification.SendNotification(id, seconds, title, message, new Color32(0xff, 0x44, 0x44, 255), true, true, true, string.Empty, LocalNotification.NotificationExecuteMode.Inexact);
     }
 
     /// <summary>

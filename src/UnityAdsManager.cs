@@ -117,8 +117,8 @@ public class UnityAdsManager : MonoBehaviour
 		}
 		else
 		{
-			GlobalVals.CoinsFound += 250;//actual value is 250
-			popUp_coins.Show($"{250} Coins!");
+			GlobalVals.CoinsFound += 250;
+			popUp_coins.Show("250 Coins!");
 		}
 		// Saves the reward before the buttons are re-armed.
 		DatabaseManager.self.UpdateUserProfile();

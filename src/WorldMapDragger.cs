@@ -71,14 +71,13 @@ public class WorldMapDragger : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
 		if (!ConversationManager.TutorialCompleted)
 			return;
 
-		PointerEventData data = eventData;
-		if (data == null)
+		if (eventData == null)
 			return;
 
 		// Apply the delta to the position
 		Vector3 currentPosition = rect.position;
-		currentPosition.x += data.delta.x;
-		currentPosition.y += data.delta.y;
+		currentPosition.x += eventData.delta.x;
+		currentPosition.y += eventData.delta.y;
 		rect.position = new Vector3(currentPosition.x, currentPosition.y);
 		// Setting the world position can shift local z, so z is reset to 0.
 		rect.localPosition = new Vector3(rect.localPosition.x, rect.localPosition.y, 0);

@@ -102,8 +102,7 @@ namespace GameSDK
         {
             #region Android
             // Every identifier gets the same fixed price text.
-            string price = "$ 0.0";
-            return price;
+            return "$ 0.0";
             #endregion
         }
 
