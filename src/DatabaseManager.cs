@@ -113,10 +113,10 @@ public class DatabaseManager : MonoBehaviour
 
 		////////////////////////////////////////////////////
 		//inventory units stuff
-		List<Inventory> Dic = DatabaseManager.currentUser.InventoryList;
+		List<Inventory> inventoryList = DatabaseManager.currentUser.InventoryList;
 		// Stats are written only for save entries that match an owned unit. Other entries keep
 		// their stored values.
-		foreach (Inventory inventoryUnit in Dic)
+		foreach (Inventory inventoryUnit in inventoryList)
 		{
 			monsterUnit pToEdit = UnitManager.unitData_OwnedUnits.Find( 
 				unit => unit.inventoryID == inventoryUnit.ID

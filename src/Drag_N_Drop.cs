@@ -19,7 +19,7 @@ public class Drag_N_Drop: MonoBehaviour, IBeginDragHandler, IDragHandler,IEndDra
 
     public bool isTeamSlot;
 
-    private RectTransform rectTransform2;
+    private RectTransform dragbleUnitRect;
     private UnitSelecting _unitSelecting;
     private Image _icon;
     private Sprite _currentSprite;
@@ -53,7 +53,7 @@ public class Drag_N_Drop: MonoBehaviour, IBeginDragHandler, IDragHandler,IEndDra
         // Raycasts are turned off on the source and the floating image so the drop target under
         // the pointer gets the event.
         this.GetComponent<CanvasGroup>().blocksRaycasts = false;
-        this.rectTransform2 = this.dragbleUnit.GetComponent<RectTransform>();
+        this.dragbleUnitRect = this.dragbleUnit.GetComponent<RectTransform>();
         this.dragbleUnit.GetComponent<Image>().sprite = this._icon.sprite;
         this.dragbleUnit.SetActive(true);
        
@@ -82,8 +82,8 @@ public class Drag_N_Drop: MonoBehaviour, IBeginDragHandler, IDragHandler,IEndDra
         if (this._unitSelecting.unit == null)
             return;
         // Follows the mouse, then z is forced to 0 so the image stays on the canvas plane.
-        this.rectTransform2.localPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        this.rectTransform2.anchoredPosition3D = new Vector3(rectTransform2.anchoredPosition3D.x, rectTransform2.anchoredPosition3D.y, 0f);
+        this.dragbleUnitRect.localPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        this.dragbleUnitRect.anchoredPosition3D = new Vector3(dragbleUnitRect.anchoredPosition3D.x, dragbleUnitRect.anchoredPosition3D.y, 0f);
     }
 
 
